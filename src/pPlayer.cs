@@ -297,6 +297,10 @@ public class pPlayer : MonoBehaviour {
 	void Update ()
 	{
 		//  Camera\Game part updating
+		if (!Application.isMobilePlatform)
+		{
+			InputUpd ();
+		}
 		CamUpdate ();
 	}
 }
