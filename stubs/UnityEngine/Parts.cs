@@ -48,8 +48,8 @@ namespace UnityEngine
 
 		public static Vector3 operator * (Quaternion q, Vector3 v)
 		{
-			float a = q.eulerAngles.y / Mathf.Rad2Deg;
-			return new Vector3 (v.x * (float)System.Math.Cos (a) + v.z * (float)System.Math.Sin (a), v.y, v.z * (float)System.Math.Cos (a) - v.x * (float)System.Math.Sin (a));
+			float a = q.eulerAngles.y / Mathf.Rad2Deg, cos = (float)System.Math.Cos (a), sin = (float)System.Math.Sin (a);
+			return new Vector3 (v.x * cos + v.z * sin, v.y, v.z * cos - v.x * sin);
 		}
 
 		public override string ToString ()
