@@ -68,6 +68,13 @@ public class pStars : MonoBehaviour {
 					star[i].SetActive (false);
 				}
 			}
+			else
+			{
+				for (int i = 0; i < 5; i++)
+				{
+					star[i].SetActive (false);
+				}
+			}
 		}
 
 	}

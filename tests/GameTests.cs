@@ -176,6 +176,12 @@ public class GameTests
 			Run ("wait 5.1");
 			Assert.Equal (stars, star.Count (s => s.activeSelf));
 		}
+		foreach (var police in GameObject.FindGameObjectsWithTag ("Police").Skip (3))
+		{
+			Object.Destroy (police);
+		}
+		Run ("wait 5.1");
+		Assert.Equal (0, star.Count (s => s.activeSelf));
 	}
 
 	[Fact]
