@@ -5,7 +5,7 @@ public class pAI : MonoBehaviour {
 	public int health;
 	public GameObject fire;
 	public GameObject fire2;
-	private NavMeshAgent mnagent;
+	private NavMeshAgent agent;
 	private Transform trpl;
 	private int t;
 	private float ft;
@@ -20,15 +20,15 @@ public class pAI : MonoBehaviour {
 		t = Random.Range (0,10);
 		trpl = GameObject.Find("Car_Player").transform;
 		pl = GameObject.Find("Car_Player").GetComponent<pPlayer>();
-		mnagent = GetComponent<NavMeshAgent>();
+		agent = GetComponent<NavMeshAgent>();
 	}
 
 	void Update ()
 	{
 		if (damage)
 		{
-			mnagent.speed = 0;
-			mnagent.angularSpeed = 0;
+			agent.speed = 0;
+			agent.angularSpeed = 0;
 		}
 		else
 		{
@@ -37,8 +37,8 @@ public class pAI : MonoBehaviour {
 			if (ft < 0)
 			{
 				ft = 0;
-				mnagent.speed = 20;
-				mnagent.angularSpeed = 5000;
+				agent.speed = 20;
+				agent.angularSpeed = 5000;
 			}
 
 			t += 1;
@@ -51,7 +51,7 @@ public class pAI : MonoBehaviour {
 					Destroy (gameObject);
 				}
 			}
-			mnagent.SetDestination (trpl.position);
+			agent.SetDestination (trpl.position);
 		}
 	}
 
@@ -66,8 +66,8 @@ public class pAI : MonoBehaviour {
 				if (ft < 0.5f)
 				{
 					ft = 1;
-					mnagent.speed = 0;
-					mnagent.angularSpeed = 0;
+					agent.speed = 0;
+					agent.angularSpeed = 0;
 					health -= 20;
 					pl.scores += 5;
 					// The integer Random.Range excludes the max, so this is a 50% chance.
