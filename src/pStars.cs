@@ -4,7 +4,7 @@ public class pStars : MonoBehaviour {
 
 	public GameObject[] star;
 	private float t;
-	private int x;
+	private int police;
 
 	void Update () 
 	{
@@ -13,18 +13,18 @@ public class pStars : MonoBehaviour {
 		if (t > 5)
 		{
 			t = 0;
-			x = GameObject.FindGameObjectsWithTag ("Police").Length;
-			Debug.Log ("X=" + x.ToString ());
+			police = GameObject.FindGameObjectsWithTag ("Police").Length;
+			Debug.Log ("X=" + police.ToString ());
 			// Star thresholds: 4+ police give one, 6+ two, 8+ three, 11+ four, 16+ five. The star
 			// array needs five entries.
-			if (x > 15)
+			if (police > 15)
 			{
 				for (int i = 0; i < 5; i++)
 				{
 					star[i].SetActive (true);
 				}
 			}
-			else if (x > 10)
+			else if (police > 10)
 			{
 				for (int i = 0; i < 4; i++)
 				{
@@ -35,7 +35,7 @@ public class pStars : MonoBehaviour {
 					star[i].SetActive (false);
 				}
 			}
-			else if (x > 7)
+			else if (police > 7)
 			{
 				for (int i = 0; i < 3; i++)
 				{
@@ -46,7 +46,7 @@ public class pStars : MonoBehaviour {
 					star[i].SetActive (false);
 				}
 			}
-			else if (x > 5)
+			else if (police > 5)
 			{
 				for (int i = 0; i < 2; i++)
 				{
@@ -57,7 +57,7 @@ public class pStars : MonoBehaviour {
 					star[i].SetActive (false);
 				}
 			}
-			else if (x > 3)
+			else if (police > 3)
 			{
 				for (int i = 0; i < 1; i++)
 				{
